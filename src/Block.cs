@@ -117,34 +117,34 @@ public class Block : MonoBehaviour {
 		Ray rayGizmo = new Ray(transform.position + offSetX + offSetY, dir);
 		Gizmos.DrawLine(rayGizmo.origin, rayGizmo.origin + GetComponent<BoxCollider>().size.x * rayGizmo.direction);
 
-		ray6 = new Ray(cachedTransform.position  - offSetX + offSetY, dir);
+		ray6 = new Ray(transform.position  - offSetX + offSetY, dir);
 		Gizmos.DrawLine(ray6.origin, ray6.origin + GetComponent<BoxCollider>().size.x * ray6.direction);
 
-		ray7 = new Ray(cachedTransform.position  + offSetX - offSetY , dir);
+		ray7 = new Ray(transform.position  + offSetX - offSetY , dir);
 		Gizmos.DrawLine(ray7.origin, ray7.origin + GetComponent<BoxCollider>().size.x * ray7.direction);
 		
-		ray8 = new Ray(cachedTransform.position - offSetX - offSetY, dir);
+		ray8 = new Ray(transform.position - offSetX - offSetY, dir);
 		Gizmos.DrawLine(ray8.origin, ray8.origin + GetComponent<BoxCollider>().size.x * ray8.direction);
 		Gizmos.color = Color.red;
 		RaycastHit hit;
-		if (Physics.Raycast(rayGizmo, out hit, boxColliderSize.x, GameplayManager.Instance.layerBlock))
+		if (Physics.Raycast(rayGizmo, out hit, GetComponent<BoxCollider>().size.x, GameplayManager.Instance.layerBlock))
 		{
 			if (hit.collider && hit.collider.GetComponent<Block>() && hit.collider.GetComponent<Block>().typeBlock == typeBlock )
 				Gizmos.DrawLine(rayGizmo.origin, rayGizmo.origin + GetComponent<BoxCollider>().size.x * rayGizmo.direction);
 		}
-		if (Physics.Raycast(ray6, out hit, boxColliderSize.x, GameplayManager.Instance.layerBlock))
+		if (Physics.Raycast(ray6, out hit, GetComponent<BoxCollider>().size.x, GameplayManager.Instance.layerBlock))
 		{
 			if (hit.collider && hit.collider.GetComponent<Block>() &&
 				hit.collider.GetComponent<Block>().typeBlock == typeBlock)
 				Gizmos.DrawLine(ray6.origin, ray6.origin + GetComponent<BoxCollider>().size.x * ray6.direction);
 		}
-		if (Physics.Raycast(ray7, out hit, boxColliderSize.x, GameplayManager.Instance.layerBlock))
+		if (Physics.Raycast(ray7, out hit, GetComponent<BoxCollider>().size.x, GameplayManager.Instance.layerBlock))
 		{
 			if (hit.collider && hit.collider.GetComponent<Block>() &&
 				hit.collider.GetComponent<Block>().typeBlock == typeBlock)
 				Gizmos.DrawLine(ray7.origin, ray7.origin + GetComponent<BoxCollider>().size.x * ray7.direction);
 		}
-		if (Physics.Raycast(ray8, out hit, boxColliderSize.x, GameplayManager.Instance.layerBlock))
+		if (Physics.Raycast(ray8, out hit, GetComponent<BoxCollider>().size.x, GameplayManager.Instance.layerBlock))
 		{
 			if (hit.collider && hit.collider.GetComponent<Block>() &&
 				hit.collider.GetComponent<Block>().typeBlock == typeBlock)

@@ -108,7 +108,7 @@ public class CameraDragZoom : Singleton<CameraDragZoom>
 				transform.DOMove(new Vector3(centerFocused.x, centerFocused.y, centerFocused.z+ maxHeight), 1);
 			}
 			startPosCamera = new Vector3(centerFocused.x, centerFocused.y, centerFocused.z + maxHeight);
-			UpdateStartLimits(centerFocused.z+ maxHeight);
+			UpdateStartLimits(maxHeight);
 		}
 	}
 

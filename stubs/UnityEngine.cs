@@ -15,6 +15,8 @@ namespace UnityEngine
 		internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
 		/// <summary>Layer names by index, as the project's settings hold them.</summary>
 		public static readonly string[] layerNames = new string[32];
+		/// <summary>False in the editor's edit mode: AddComponent then calls no Awake.</summary>
+		public static bool playing = true;
 
 		/// <summary>Destroys every object of the scene.</summary>
 		public static void Clear()
@@ -27,6 +29,7 @@ namespace UnityEngine
 			objects.Clear();
 			coroutines.Clear();
 			Gizmos.lines.Clear();
+			playing = true;
 		}
 
 		/// <summary>One frame: Start once, Update on enabled behaviours of active objects, then each coroutine resumes once.</summary>
@@ -86,7 +89,8 @@ namespace UnityEngine
 		{
 			T component = new T { gameObject = this, name = name };
 			components.Add(component);
-			(component as MonoBehaviour)?.Call("Awake");
+			if (Engine.playing)
+				(component as MonoBehaviour)?.Call("Awake");
 			return component;
 		}
 

@@ -85,6 +85,13 @@ public class BlockTests
 		blocks[2].OnDrawGizmos();
 		Assert.Equal(new[] { Color.white }, Gizmos.lines.Select(line => line.color).Distinct());
 		Assert.Equal(4, Gizmos.lines.Count);
+
+		Engine.playing = false;
+		Block unwoken = ExampleScene.AddBlock("edit mode", TypeBlock.Circle, 8, -6);
+		Engine.playing = true;
+		Gizmos.lines.Clear();
+		unwoken.OnDrawGizmos();
+		Assert.Equal(4, Gizmos.lines.Count(line => line.color.Equals(Color.red)));
 	}
 
 	[Fact]

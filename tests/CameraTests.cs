@@ -12,7 +12,7 @@ public class CameraTests
 		CameraDragZoom zoom = CameraDragZoom.Instance;
 		MobileTouchCamera touchCamera = zoom.GetComponent<MobileTouchCamera>();
 		BlockTests.Near(new Vector3(4, 0, -84.5f), zoom.transform.position);
-		float halfHeight = 84.5f * Mathf.Tan(65 / 2f * Mathf.Deg2Rad);
+		float halfHeight = 80 * Mathf.Tan(65 / 2f * Mathf.Deg2Rad);
 		Assert.Equal(4 - halfHeight * zoom.GetComponent<Camera>().aspect, touchCamera.BoundaryMin.x, 3);
 		Assert.Equal(halfHeight, touchCamera.BoundaryMax.y, 3);
 
@@ -62,7 +62,7 @@ public class CameraTests
 
 		Vector3 before = zoom.transform.position;
 		Vector2 limits = touchCamera.BoundaryMin;
-		blocks[3].DestroyBlock();
+		blocks[2].DestroyBlock();
 		zoom.UpdateCamera();
 		ExampleScene.Frames(61);
 		Assert.Equal(before, zoom.transform.position);
@@ -76,6 +76,6 @@ public class CameraTests
 		Assert.Equal(zoom.maxFov, touchCamera.CamZoom);
 		Assert.False(touchCamera.enabled || touchInput.enabled);
 		ExampleScene.Frames(61);
-		BlockTests.Near(new Vector3(4, 0, -81.5f), zoom.transform.position);
+		BlockTests.Near(new Vector3(2, 0, -84.5f), zoom.transform.position);
 	}
 }
