@@ -173,38 +173,38 @@ public class Block : MonoBehaviour {
 		RaycastHit hit4;
 		RaycastHit hit5;
 		RaycastHit hit6;
-		bool isBlockedFront = Physics.Raycast(ray1, out hit1, boxColliderSize.x, GameplayManager.Instance.layerBlock);
-		bool isBlockedBehind = Physics.Raycast(ray2, out hit2, boxColliderSize.x, GameplayManager.Instance.layerBlock);
-		bool isBlockedLeft = Physics.Raycast(ray3, out hit3, boxColliderSize.x, GameplayManager.Instance.layerBlock);
-		bool isBlockedRight = Physics.Raycast(ray4, out hit4, boxColliderSize.x, GameplayManager.Instance.layerBlock);
+		bool isBlockedLeftUp = Physics.Raycast(ray1, out hit1, boxColliderSize.x, GameplayManager.Instance.layerBlock);
+		bool isBlockedLeftDown = Physics.Raycast(ray2, out hit2, boxColliderSize.x, GameplayManager.Instance.layerBlock);
+		bool isBlockedRightUp = Physics.Raycast(ray3, out hit3, boxColliderSize.x, GameplayManager.Instance.layerBlock);
+		bool isBlockedRightDown = Physics.Raycast(ray4, out hit4, boxColliderSize.x, GameplayManager.Instance.layerBlock);
 		bool isBlockedUpper1 = Physics.Raycast(ray5, out hit5, boxColliderSize.x, GameplayManager.Instance.layerBlock);
 		bool isBlockedUpper2 = Physics.Raycast(ray6, out hit6, boxColliderSize.x, GameplayManager.Instance.layerBlock);
 		// hit5 and hit6 are reused here. Only the booleans from rays 7 and 8 are read.
 		bool isBlockedUpper3 = Physics.Raycast(ray7, out hit5, boxColliderSize.x, GameplayManager.Instance.layerBlock);
 		bool isBlockedUpper4 = Physics.Raycast(ray8, out hit6, boxColliderSize.x, GameplayManager.Instance.layerBlock);
 
-		bool isStableHorizontal = !isBlockedFront && !isBlockedBehind;
-		bool isStableVertical = !isBlockedLeft && !isBlockedRight;
+		bool isStableLeft = !isBlockedLeftUp && !isBlockedLeftDown;
+		bool isStableRight = !isBlockedRightUp && !isBlockedRightDown;
 		bool isStableUpper = !isBlockedUpper1 && !isBlockedUpper2 && !isBlockedUpper3 && !isBlockedUpper4;
 
 		// A block can be picked when no corner ray is blocked and either both left rays or both
 		// right rays are free.
-		canSelected = isStableUpper && (isStableHorizontal || isStableVertical);
+		canSelected = isStableUpper && (isStableLeft || isStableRight);
 		//-------------------------
 		neighbors = new List<Block>();
-		if (isBlockedFront && !neighbors.Contains(hit1.collider.GetComponent<Block>()))
+		if (isBlockedLeftUp && !neighbors.Contains(hit1.collider.GetComponent<Block>()))
         {
 			neighbors.Add(hit1.collider.GetComponent<Block>());
         }
-		if (isBlockedBehind && !neighbors.Contains(hit2.collider.GetComponent<Block>()))
+		if (isBlockedLeftDown && !neighbors.Contains(hit2.collider.GetComponent<Block>()))
 		{
 			neighbors.Add(hit2.collider.GetComponent<Block>());
 		}
-		if (isBlockedLeft && !neighbors.Contains(hit3.collider.GetComponent<Block>()))
+		if (isBlockedRightUp && !neighbors.Contains(hit3.collider.GetComponent<Block>()))
 		{
 			neighbors.Add(hit3.collider.GetComponent<Block>());
 		}
-		if (isBlockedRight && !neighbors.Contains(hit4.collider.GetComponent<Block>()))
+		if (isBlockedRightDown && !neighbors.Contains(hit4.collider.GetComponent<Block>()))
 		{
 			neighbors.Add(hit4.collider.GetComponent<Block>());
 		}
