@@ -301,7 +301,7 @@ public class Block : MonoBehaviour {
 
 		// Grows from zero to uniform scale 1 over duration, so the block's resting scale is taken
 		// to be 1.
-		transform.localScale = new Vector3(0, 0, 0);
+		transform.localScale = Vector3.zero;
 		transform.DOScale(1, duration);
 	}
 }

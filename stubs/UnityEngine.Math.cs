@@ -18,6 +18,7 @@ namespace UnityEngine
 		public float this[int index] => index == 0 ? x : index == 1 ? y : z;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
+		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
